@@ -16,7 +16,8 @@ public class BlackListReward : MonoBehaviour
     public string[] claimValue;
     int blackListGunId;
     int getRewardNo;
-    List<int> blackListGunIdArray = new List<int> { 9, 10, 11, 12, 13, 14, 15, 16, 17, 27, 28, 29, 30, 31, 32, 33, 34, 35 };
+    static readonly int[] blackListGunIds = { 9, 10, 11, 12, 13, 14, 15, 16, 17, 27, 28, 29, 30, 31, 32, 33, 34, 35 };
+    List<int> blackListGunIdArray = new List<int>(blackListGunIds);
 
     private bool isClaimBtnClick;
     private int counter;
@@ -48,10 +49,10 @@ public class BlackListReward : MonoBehaviour
         {
             generateRange = UnityEngine.Random.Range(0, blackListGunIdArray.Count);
             blackListGunId = blackListGunIdArray[generateRange];
-            // The image and name arrays are indexed by position in the filtered list, so they only
-            // line up with the chosen gun while no earlier entry has been removed.
-            blackListGunRewardImg.sprite = blackListGunImg[generateRange];
-            blackListGunRewardText.text = gunName[generateRange];
+            // The image and name arrays line up with the gun ids as first listed.
+            int shownGun = System.Array.IndexOf(blackListGunIds, blackListGunId);
+            blackListGunRewardImg.sprite = blackListGunImg[shownGun];
+            blackListGunRewardText.text = gunName[shownGun];
         }
         Shuffle();
         ShuffleObject(blackListClaimObject, claimValue);
