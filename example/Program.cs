@@ -46,10 +46,10 @@ if (blackList.claimBtn.activeSelf)
     Console.WriteLine("Gun on offer: " + reward.blackListGunRewardText.text);
     while (reward.gameObject.activeSelf)
         Frame();
-    int slot = Array.FindIndex(reward.blackListClaimObject, claim => claim.transform.Find("Loading").gameObject.activeSelf);
+    int slot = scene.HighlightedSlot();
     Console.WriteLine("Stopped on slot " + (slot + 1) + ": " + reward.claimValue[slot]);
 }
-Console.WriteLine("Coins: " + PlayerPrefs.GetInt("Money") + "; bought guns: " + string.Join(",", Enumerable.Range(0, 36).Where(id => scene.gunStore.GunList[id].Bought)));
+Console.WriteLine("Coins: " + PlayerPrefs.GetInt("Money") + "; bought guns: " + string.Join(",", scene.BoughtGuns()));
 Console.WriteLine("PlayerLevel: " + PlayerPrefs.GetInt("PlayerLevel"));
 while (Time.timeSinceLevelLoad < 1)
     Frame();

@@ -67,6 +67,13 @@ public class Scene
         reward.gameObject.SetActive(true);
     }
 
+    // The claim slot whose highlight is on: where the roulette stopped.
+    public int HighlightedSlot() =>
+        System.Array.FindIndex(reward.blackListClaimObject, claim => claim.transform.Find("Loading").gameObject.activeSelf);
+
+    public int[] BoughtGuns() =>
+        Enumerable.Range(0, gunStore.GunList.Length).Where(id => gunStore.GunList[id].Bought).ToArray();
+
     static T Add<T>(string name) where T : Component, new()
     {
         GameObject gameObject = new GameObject(name);

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -100,8 +99,8 @@ public class JobTests
         int laps = RunRoulette(scene);
 
         BlackListReward reward = scene.reward;
-        int slot = Array.FindIndex(reward.blackListClaimObject, claim => claim.transform.Find("Loading").gameObject.activeSelf);
-        int[] bought = Enumerable.Range(0, 36).Where(id => scene.gunStore.GunList[id].Bought).ToArray();
+        int slot = scene.HighlightedSlot();
+        int[] bought = scene.BoughtGuns();
         if (reward.claimValue[slot] == "Gun")
         {
             Assert.Equal("Gun " + Assert.Single(bought), reward.blackListGunRewardText.text);
@@ -124,7 +123,7 @@ public class JobTests
         scene.reward.claimValue = new[] { "Gun", "Gun", "Gun", "Gun" };
         RunRoulette(scene);
 
-        int given = Enumerable.Range(10, 26).Single(id => scene.gunStore.GunList[id].Bought);
+        int given = scene.BoughtGuns().Single(id => id != 9);
         Assert.Equal("Gun " + given, scene.reward.blackListGunRewardText.text);
         Assert.Equal("Gun " + given, scene.reward.blackListGunRewardImg.sprite.name);
     }
