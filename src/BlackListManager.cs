@@ -176,7 +176,7 @@ public class BlackListManager : MonoBehaviour
     }
     public void disablePopupWithNext()
     {
-        blackListPopup.SetActive(true);
+        blackListPopup.SetActive(false);
         closeBtnObject.SetActive(true);
        _pm.ChangeNextLevel();
     }

@@ -60,6 +60,7 @@ public class BlackListReward : MonoBehaviour
         // The highlight must pass the last slot one to three times before it may stop on the
         // reward slot.
         counter = UnityEngine.Random.Range(1, 4);
+        tempCounter = 0;
         tempGO = 0;
         isClaimBtnClick = true;
         tempBool = false;

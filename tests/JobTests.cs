@@ -129,6 +129,16 @@ public class JobTests
     }
 
     [Fact]
+    public void RouletteStopsEachTimeItIsOpenedAgain()
+    {
+        Scene scene = Load(12, 11, 12, 13, 14, 15);
+        for (int opened = 0; opened < 4; opened++)
+            Assert.InRange(RunRoulette(scene), 1, 3);
+
+        Assert.Equal(16, PlayerPrefs.GetInt("PlayerLevel"));
+    }
+
+    [Fact]
     public void ClaimValueThatDoesNotParseGivesNoCoins()
     {
         Scene scene = Load(12, 11, 12, 13, 14, 15);
