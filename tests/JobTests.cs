@@ -33,12 +33,14 @@ public class JobTests
         scene.PressClaim();
         GameObject lastLoading = scene.reward.blackListClaimObject[3].transform.Find("Loading").gameObject;
         int laps = 0;
+        // Like the script, each opening counts a highlight already on the last slot as a new lap.
+        bool wasOnLast = false;
         for (int frame = 0; frame < 400 && scene.reward.gameObject.activeSelf; frame++)
         {
-            bool wasOnLast = lastLoading.activeSelf;
             Engine.Frame(0.05f);
             if (lastLoading.activeSelf && !wasOnLast)
                 laps++;
+            wasOnLast = lastLoading.activeSelf;
         }
         Assert.False(scene.reward.gameObject.activeSelf);
         return laps;
