@@ -19,7 +19,7 @@ public class BlackListManager : MonoBehaviour
     }
 
     private int blackListNo;
-    List<string> bossNamee = new List<string>();
+    List<string> bossNames = new List<string>();
     public PlayerLevelManager _pm;
     public GameObject blackListPopup;
     public GameObject closeBtnObject;
@@ -27,7 +27,7 @@ public class BlackListManager : MonoBehaviour
     public GameObject claimBtn;
     public GameObject unClaimBtn;
     public Boss[] Bosses;
-    int xx;
+    int bossGroup;
     public static BlackListManager Instance
     {
         get;
@@ -64,34 +64,33 @@ public class BlackListManager : MonoBehaviour
         // block of five levels maps to a group of five.
         if (PlayerPrefs.GetInt("PlayerLevel") < 3)
         {
-            xx = 0;
+            bossGroup = 0;
             blackListNo = 3;
             for (int i = 0; i < blackListNo; i++)
             {
                 // Names are appended on every call and never cleared, so the list grows with each
                 // popup.
-                bossNamee.Add(Bosses[xx].LevelBosses[i].Name.ToString());
+                bossNames.Add(Bosses[bossGroup].LevelBosses[i].Name.ToString());
             }
 
         }
         else if (PlayerPrefs.GetInt("PlayerLevel") < 6)
         {
-            xx = 1;
+            bossGroup = 1;
             blackListNo = 3;
             for (int i = 0; i < blackListNo; i++)
             {
-                string a = Bosses[xx].LevelBosses[i].Name.ToString();
-                bossNamee.Add(a);
+                bossNames.Add(Bosses[bossGroup].LevelBosses[i].Name.ToString());
             }
 
         }
         else if (PlayerPrefs.GetInt("PlayerLevel") < 10)
         {
-            xx = 2;
+            bossGroup = 2;
             blackListNo = 4;
             for (int i = 0; i < blackListNo; i++)
             {
-                bossNamee.Add(Bosses[xx].LevelBosses[i].Name.ToString());
+                bossNames.Add(Bosses[bossGroup].LevelBosses[i].Name.ToString());
             }
 
         }
@@ -103,7 +102,7 @@ public class BlackListManager : MonoBehaviour
                 // Integer division runs before the cast, so Floor is a no-op; level 15 gives 15/5
                 // = 3 and group 4.
                 x = Mathf.Floor((float)(PlayerPrefs.GetInt("PlayerLevel") / 5));
-                xx = (int)x + 1;
+                bossGroup = (int)x + 1;
                 blackListNo = 5;
             }
             else {
@@ -112,22 +111,22 @@ public class BlackListManager : MonoBehaviour
 				// Dividing by 5f keeps the fraction so Ceil rounds up; level 12 gives 2.4, so
 				// group 3.
 				x1 = Mathf.Ceil((float)PlayerPrefs.GetInt("PlayerLevel")/5f);
-                xx = (int)x1 ;
+                bossGroup = (int)x1 ;
 
                 blackListNo = 5;
             }
-            print (xx + "..................." + Bosses[xx].LevelBosses[0].Name);
+            print (bossGroup + "..................." + Bosses[bossGroup].LevelBosses[0].Name);
             for (int i = 0; i < blackListNo; i++)
             {
-                bossNamee.Add(Bosses[xx].LevelBosses[i].Name.ToString());
+                bossNames.Add(Bosses[bossGroup].LevelBosses[i].Name.ToString());
             }
 
         }
         for (int i = 0; i < blackListNo; i++)
         {
-            blackListBossPanel[i].transform.GetChild(0).GetComponent<Image>().sprite = Bosses[xx].LevelBosses[i].BossObject;
-            blackListBossPanel[i].transform.GetChild(1).GetComponent<Text>().text = Bosses[xx].LevelBosses[i].Name.ToString();
-            if (PlayerPrefs.GetInt("BlackList_" + Bosses[xx].LevelBosses[i].levelNo, 0) == 1)
+            blackListBossPanel[i].transform.GetChild(0).GetComponent<Image>().sprite = Bosses[bossGroup].LevelBosses[i].BossObject;
+            blackListBossPanel[i].transform.GetChild(1).GetComponent<Text>().text = Bosses[bossGroup].LevelBosses[i].Name.ToString();
+            if (PlayerPrefs.GetInt("BlackList_" + Bosses[bossGroup].LevelBosses[i].levelNo, 0) == 1)
             {
                 blackListBossPanel[i].transform.GetChild(2).gameObject.SetActive(true);
                 count = count + 1;
@@ -138,9 +137,9 @@ public class BlackListManager : MonoBehaviour
             }
             // The boss whose level number is one past the saved level becomes the name returned by
             // bossName.
-            if (PlayerPrefs.GetInt("PlayerLevel") + 1 == Bosses [xx].LevelBosses [i].levelNo) {
+            if (PlayerPrefs.GetInt("PlayerLevel") + 1 == Bosses [bossGroup].LevelBosses [i].levelNo) {
                
-                CurrentBossName = Bosses[xx].LevelBosses[i].Name.ToString();
+                CurrentBossName = Bosses[bossGroup].LevelBosses[i].Name.ToString();
 
             }
         }
