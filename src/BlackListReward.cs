@@ -20,10 +20,10 @@ public class BlackListReward : MonoBehaviour
     List<int> blackListGunIdArray = new List<int>(blackListGunIds);
 
     private bool isClaimBtnClick;
-    private int counter;
-    int tempCounter;
+    private int lapsToStop;
+    int lapCount;
     int generateRange;
-    bool tempBool;
+    bool lapCounted;
     int tempint;
 
     int index;
@@ -59,11 +59,11 @@ public class BlackListReward : MonoBehaviour
         getRewardNo = UnityEngine.Random.Range(0, decklist.Length);
         // The highlight must pass the last slot one to three times before it may stop on the
         // reward slot.
-        counter = UnityEngine.Random.Range(1, 4);
-        tempCounter = 0;
+        lapsToStop = UnityEngine.Random.Range(1, 4);
+        lapCount = 0;
         tempGO = 0;
         isClaimBtnClick = true;
-        tempBool = false;
+        lapCounted = false;
         tempint = 0;
         index = 0;
     }
@@ -75,7 +75,7 @@ public class BlackListReward : MonoBehaviour
             // The highlight steps five times per second by level time and wraps over the four
             // slots.
             index = (int)(Time.timeSinceLevelLoad * 5);
-            index = index % 4;
+            index = index % decklist.Length;
             for (int i = 0; i < decklist.Length; i++)
             {
                 blackListClaimObject[i].transform.Find("Loading").gameObject.SetActive(i == index);
@@ -83,16 +83,16 @@ public class BlackListReward : MonoBehaviour
 
             if ((decklist.Length - 1) != index)
             {
-                tempBool = false;
+                lapCounted = false;
             }
-            // tempBool lets each stay on the last slot count as one lap, no matter how many frames
+            // lapCounted lets each stay on the last slot count as one lap, however many frames
             // it lasts.
-            if (index == decklist.Length - 1 && !tempBool)
+            if (index == decklist.Length - 1 && !lapCounted)
             {
-                tempCounter++;
-                tempBool = true;
+                lapCount++;
+                lapCounted = true;
             }
-            if (tempCounter == counter && index == getRewardNo)
+            if (lapCount == lapsToStop && index == getRewardNo)
             {
                 isClaimBtnClick = false;
 
